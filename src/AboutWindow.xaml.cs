@@ -1,0 +1,16 @@
+namespace MetaVideoEditorEvolved
+{
+    using System.Windows;
+
+    /// <summary>
+    /// Interaction logic for AboutWindow.xaml
+    /// </summary>
+    public partial class AboutWindow : Window
+    {
+        public AboutWindow()
+        {
+            this.InitializeComponent();
+            Owner = Application.Current.MainWindow;
+        }
+    }
+}
