@@ -451,6 +451,7 @@ namespace MetaVideoEditorEvolved.ViewModel
 								{
 									// load from data addins
                                     CreateKernelHelper().LoadLocalDataAndSaveToCache(Kernel.Instance.ItemCollection.FindById(fme.Id.ToString()));
+                                    Kernel.Instance.ItemCollection.FindById(fme.Id.ToString()).CopyToMediaUiEntity(fme);
 								}
 								catch (Exception ex2)
 								{
