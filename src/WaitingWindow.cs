@@ -40,10 +40,19 @@ namespace MetaVideoEditorEvolved
 
         private void DoAction(System.Action action)
         {
-            action();
-            // Close has to run on the window's own thread. If action throws, this line is never
-            // reached and the window stays open.
-            this.Dispatcher.Invoke(new System.Action(Close));
+            try
+            {
+                action();
+            }
+            catch (Exception ex)
+            {
+                Helper.Tracer.TracerInstance.TraceError("Error in " + Action, ex);
+            }
+            finally
+            {
+                // Close has to run on the window's own thread, and runs even if action throws.
+                this.Dispatcher.Invoke(new System.Action(Close));
+            }
         }
 
         #region INotifyPropertyChanged Members

@@ -109,21 +109,29 @@ namespace MetaVideoEditorEvolved.ViewModel
                     && (bwMoveMedia != null && !bwMoveMedia.IsBusy));
             ChooseDirectoryCommand = new RelayCommand(() =>
                 {
-                    FolderBrowserDialog FBD = new FolderBrowserDialog();
-
-                    // Path changes only on OK; cancelling keeps the current folder and items.
-                    if (FBD.ShowDialog() == DialogResult.OK)
+                    using (FolderBrowserDialog FBD = new FolderBrowserDialog())
                     {
-                        Path = FBD.SelectedPath;
+                        // Path changes only on OK; cancelling keeps the current folder and items.
+                        if (FBD.ShowDialog() == DialogResult.OK)
+                        {
+                            Path = FBD.SelectedPath;
+                        }
                     }
                 });
-            // Runs on a background thread, handling items in order. An exception from one item
-            // ends the loop and skips the remaining items.
+            // Runs on a background thread, handling items in order. An item that fails is traced
+            // and the others go on.
             bwMoveMedia.DoWork += (s, e) =>
             {
                 foreach (CreateMediaFolderItem item in Items)
                 {
-                    helper.CreateMediaFolder(item);
+                    try
+                    {
+                        helper.CreateMediaFolder(item);
+                    }
+                    catch (Exception ex)
+                    {
+                        Tracer.TracerInstance.TraceError("Error creating media folder for " + item.FilePath, ex);
+                    }
                 }
             };
         }

@@ -521,8 +521,8 @@ namespace MetaVideoEditorEvolved.ViewModel
 						{						
 							try
 							{
-								// item is declared outside the loop and reused, so the finally
-								// clause reports whichever title it holds at that point.
+								// The finally clause reports the title of the element being
+								// loaded, whatever the outcome.
 								item = CreateKernelHelper().LoadItemFromCache(fme.Id.ToString());
                                 var newItem = Kernel.Instance.ItemCollection.FindById(fme.Id.ToString());
 
@@ -557,7 +557,7 @@ namespace MetaVideoEditorEvolved.ViewModel
 							}
 							finally
 							{
-								worker.ReportProgress(0, item.Title);
+								worker.ReportProgress(0, fme.Title);
 							}
 						}
 						else
