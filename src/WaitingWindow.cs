@@ -3,6 +3,7 @@ namespace MetaVideoEditorEvolved
     using System;
     using System.Windows;
     using System.Windows.Controls;
+    using Helper;
 
     public partial class WaitingWindow : Window, System.ComponentModel.INotifyPropertyChanged
     {   
@@ -46,7 +47,7 @@ namespace MetaVideoEditorEvolved
             }
             catch (Exception ex)
             {
-                Helper.Tracer.TracerInstance.TraceError("Error in " + Action, ex);
+                Tracer.TracerInstance.TraceError("Error in " + Action, ex);
             }
             finally
             {
